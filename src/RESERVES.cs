@@ -1,0 +1,19 @@
+using System;
+
+[System.Serializable]
+public class RESERVES : UnityEngine.MonoBehaviour
+{
+    public RESERVES()
+    {
+    }
+    public virtual void Start()
+    {
+    }
+    public virtual void Update()
+    {
+    }
+    
+    public virtual void Main()
+    {
+    }
+}

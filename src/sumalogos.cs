@@ -1,0 +1,70 @@
+using System;
+
+[System.Serializable]
+public class sumalogos : UnityEngine.MonoBehaviour
+{
+    public sumalogos()
+    {
+        URL = "http://logos.example/logos.php";
+        LoadOutText = System.String.Empty;
+        formText = System.String.Empty;
+    }
+    public virtual System.Collections.IEnumerator Start()
+    {
+        this.Logos = UnityEngine.PlayerPrefs.GetInt("Logos");
+        tempURL = URL + "?User=" + UnityEngine.PlayerPrefs.GetString("RegUser") + "&Pass=" + UnityEngine.PlayerPrefs.GetString("Regpass") + "&Logos=" + Logos;
+        UnityEngine.MonoBehaviour.print("logos enviats");
+        UnityEngine.MonoBehaviour.print(URL);
+        UnityEngine.WWW w = new UnityEngine.WWW(tempURL);
+        yield return w;
+        if (w.error != null)
+        {
+            UnityEngine.MonoBehaviour.print(w.error);
+        }
+        else
+        {
+            if (w.text == "logos actualitzats")
+            {
+                LoadOutText = "Correcte logos actualitzats";
+            }
+            if (w.text == "Correcte")
+            {
+                UnityEngine.MonoBehaviour.print("Logging In...");
+                LoadOutText = "Conectant...";
+            }
+            if (w.text == "error")
+            {
+                LoadOutText = "Clau incorrecte";
+            }
+            if (w.text == "No User")
+            {
+                LoadOutText = "Usuari no trobat";
+            }
+            if (w.text == "ILLEGAL REQUEST")
+            {
+                LoadOutText = "Error de servidor";
+            }
+            if (w.text == "Registered")
+            {
+                UnityEngine.MonoBehaviour.print("Usuari creat, conectant...");
+                LoadOutText = "Creant usuari, conectant...";
+            }
+            if (w.text == "ERROR")
+            {
+                LoadOutText = "Login Error. Reinici";
+            }
+            UnityEngine.MonoBehaviour.print(w.text);
+            formText = w.text;
+            w.Dispose();
+        }
+    }
+    public System.Object Logos = null;
+    public string URL = new string(new char[]{});
+    private string tempURL = new string(new char[]{});
+    private System.String LoadOutText = System.String.Empty;
+    private System.String formText = System.String.Empty;
+    
+    public virtual void Main()
+    {
+    }
+}
