@@ -11,7 +11,7 @@ public class sumalogos : UnityEngine.MonoBehaviour
     }
     public virtual System.Collections.IEnumerator Start()
     {
-        this.Logos = UnityEngine.PlayerPrefs.GetInt("Logos");
+        this.Logos = UnityEngine.PlayerPrefs.GetInt("Gems");
         tempURL = URL + "?User=" + UnityEngine.PlayerPrefs.GetString("RegUser") + "&Pass=" + UnityEngine.PlayerPrefs.GetString("Regpass") + "&Logos=" + Logos;
         UnityEngine.MonoBehaviour.print("logos enviats");
         UnityEngine.MonoBehaviour.print(URL);
