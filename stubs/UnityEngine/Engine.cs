@@ -30,18 +30,19 @@ namespace UnityEngine
         public static bool Frame()
         {
             IEnumerator[] waiting = running.ToArray();
-            foreach (MonoBehaviour c in Components())
+            List<MonoBehaviour> components = Components();
+            foreach (MonoBehaviour c in components)
             {
                 if (started.Add(c) && Call(c, "Start") is IEnumerator e) c.StartCoroutine(e);
             }
-            foreach (MonoBehaviour c in Components()) Call(c, "Update");
+            foreach (MonoBehaviour c in components) Call(c, "Update");
             foreach (IEnumerator e in waiting)
             {
                 if (Ready(e.Current) && !e.MoveNext()) running.Remove(e);
             }
             GUI.screen.Clear();
             GUI.skin = null;
-            foreach (MonoBehaviour c in Components()) Call(c, "OnGUI");
+            foreach (MonoBehaviour c in components) Call(c, "OnGUI");
             string shown = string.Join(" | ", GUI.screen);
             if (shown != lastScreen) Console.WriteLine(shown);
             lastScreen = shown;
