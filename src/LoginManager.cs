@@ -203,12 +203,13 @@ public class LoginManager : MonoBehaviour {
 		if(Act == "Login"){
 			textedades.SetActive(true);
 			textetext.SetActive(true);
-			tempURL = URL + "?User="+formNick+"&Pass="+formPassword+"&Act="+ Act;
+			tempURL = URL + "?User="+WWW.EscapeURL(formNick)+"&Pass="+WWW.EscapeURL(formPassword)+"&Act="+ Act;
 		}
 		else if (!(registreurl is bool && (bool)registreurl)){
-			tempURL = URL + "?User="+RformNick+"&Pass="+RformPassword+"&Act="+ Act;
+			tempURL = URL + "?User="+WWW.EscapeURL(RformNick)+"&Pass="+WWW.EscapeURL(RformPassword)+"&Act="+ Act;
 			registreurl = true;
 		}
+		if(tempURL == null) yield break;
 		
 		WWW w = new WWW(tempURL);
 		yield return w;
@@ -286,7 +287,7 @@ public class LoginManager : MonoBehaviour {
 		formNick = PlayerPrefs.GetString("RegUser");
 		formPassword = PlayerPrefs.GetString("Regpass");
 		int Logos = PlayerPrefs.GetInt("Gems");
-		string tempURLlogosenvia = URLgetlogosenvia + "?User="+formNick+"&Pass="+formPassword+"&Logos="+Logos;
+		string tempURLlogosenvia = URLgetlogosenvia + "?User="+WWW.EscapeURL(formNick)+"&Pass="+WWW.EscapeURL(formPassword)+"&Logos="+Logos;
 		WWW wlogosenvia = new WWW(tempURLlogosenvia);
 		wlogosenvia = new WWW(tempURLlogosenvia);
 		yield return wlogosenvia;
@@ -295,7 +296,7 @@ public class LoginManager : MonoBehaviour {
 	IEnumerator carregalogos(){
 		formNick = PlayerPrefs.GetString("RegUser");
 		formPassword = PlayerPrefs.GetString("Regpass");
-		string tempURLlogos = URLgetlogos + "?User="+formNick+"&Pass="+formPassword;
+		string tempURLlogos = URLgetlogos + "?User="+WWW.EscapeURL(formNick)+"&Pass="+WWW.EscapeURL(formPassword);
 		WWW wlogos = new WWW(tempURLlogos);
 		yield return wlogos;
 		print ("wlogos: "+ wlogos.text);
@@ -324,7 +325,7 @@ public class LoginManager : MonoBehaviour {
 		WWWForm form2 = new WWWForm();
 		string tempURL2 = null;
 		string usuari = PlayerPrefs.GetString("RegUser");
-		tempURL2 = URL2 + "?User="+usuari;
+		tempURL2 = URL2 + "?User="+WWW.EscapeURL(usuari);
 		print(tempURL2);
 		WWW w2 = new WWW(tempURL2);
 		
@@ -357,7 +358,7 @@ public class LoginManager : MonoBehaviour {
 		WWWForm form3 = new WWWForm();
 		string tempURL3 = null;
 		string usuari = PlayerPrefs.GetString("RegUser");
-		tempURL3 = URL3 + "?User="+usuari;
+		tempURL3 = URL3 + "?User="+WWW.EscapeURL(usuari);
 		print(tempURL3);
 		WWW w3 = new WWW(tempURL3);
 		yield return w3;
@@ -396,7 +397,7 @@ public class LoginManager : MonoBehaviour {
 				WWWForm form4 = new WWWForm();
 				string tempURL4 = null;
 				string usuari = PlayerPrefs.GetString("RegUser");
-				tempURL4 = URL4 + "?User="+usuari+"&Punts="+puntuacions[i]+"&Estrelles="+estrelles[i]+"&Nivell="+nivell;
+				tempURL4 = URL4 + "?User="+WWW.EscapeURL(usuari)+"&Punts="+puntuacions[i]+"&Estrelles="+estrelles[i]+"&Nivell="+nivell;
 				WWW w4 = new WWW(tempURL4);
 				yield return w4;
 			}

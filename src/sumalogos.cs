@@ -12,7 +12,7 @@ public class sumalogos : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator Start()
     {
         this.Logos = UnityEngine.PlayerPrefs.GetInt("Gems");
-        tempURL = URL + "?User=" + UnityEngine.PlayerPrefs.GetString("RegUser") + "&Pass=" + UnityEngine.PlayerPrefs.GetString("Regpass") + "&Logos=" + Logos;
+        tempURL = URL + "?User=" + UnityEngine.WWW.EscapeURL(UnityEngine.PlayerPrefs.GetString("RegUser")) + "&Pass=" + UnityEngine.WWW.EscapeURL(UnityEngine.PlayerPrefs.GetString("Regpass")) + "&Logos=" + Logos;
         UnityEngine.MonoBehaviour.print("logos enviats");
         UnityEngine.MonoBehaviour.print(URL);
         UnityEngine.WWW w = new UnityEngine.WWW(tempURL);

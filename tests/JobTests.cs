@@ -84,13 +84,13 @@ public class JobTests
     [Fact]
     public void LoginRecoversAccount()
     {
-        Account maria = new Account { key = "m", logos = 9 };
+        Account maria = new Account { key = "m+2", logos = 9 };
         maria.levels[1] = new[] { 100, 2 };
         maria.levels[3] = new[] { 300, 3 };
         Server.accounts["maria"] = maria;
         PlayerPrefs.SetString("Usuarireserva", "vell");
         PlayerPrefs.SetString("Passreserva", "321");
-        string output = Launch("login", "maria", "m");
+        string output = Launch("login", "maria", "m+2");
         Assert.Equal(9, PlayerPrefs.GetInt("Gems"));
         Assert.Equal(100, PlayerPrefs.GetInt("Score1"));
         Assert.Equal(0, PlayerPrefs.GetInt("Score2"));
@@ -119,11 +119,11 @@ public class JobTests
     [Fact]
     public void GameSceneShowsIdAndSendsLogos()
     {
-        Server.accounts["rosa"] = new Account { key = "r", logos = 3 };
+        Server.accounts["rosa"] = new Account { key = "r&1", logos = 3 };
         PlayerPrefs.SetString("RegUser", "rosa");
-        PlayerPrefs.SetString("Regpass", "r");
+        PlayerPrefs.SetString("Regpass", "r&1");
         PlayerPrefs.SetInt("Gems", 20);
-        Assert.Contains("ID: rosa | Pasword: r", Screens(Program.GameScene));
+        Assert.Contains("ID: rosa | Pasword: r&1", Screens(Program.GameScene));
         Assert.Equal(20, Server.accounts["rosa"].logos);
     }
 

@@ -29,6 +29,11 @@ namespace UnityEngine
             }
         }
 
+        public static string EscapeURL(string s)
+        {
+            return Uri.EscapeDataString(s);
+        }
+
         public float progress
         {
             get { return task.IsCompleted ? 1 : 0; }
