@@ -21,10 +21,10 @@ public class LoginManager : MonoBehaviour {
 	public bool LoadOut = false;
 	public string LoadOutText = string.Empty;
 	public string formText = string.Empty;
-	public System.Object idusuari;
-	public System.Object clauusuari;
-	public System.Object registre;
-	public System.Object registreurl;
+	public string idusuari;
+	public string clauusuari;
+	public bool registre;
+	public bool registreurl;
 	public string URL = "http://gameserver.example/Login.php"; 
 	public string URL2 = "http://gameserver.example/rebrepunts.php";
 	public string URL3 = "http://gameserver.example/rebreestrelles.php";
@@ -159,12 +159,12 @@ public class LoginManager : MonoBehaviour {
 			GUILayout.EndVertical();
 		}
 		else{
-			if(!(registre is bool && (bool)registre) && PlayerPrefs.GetString("RegUser")==string.Empty && PlayerPrefs.GetInt("butocliqued")==0){
+			if(!registre && PlayerPrefs.GetString("RegUser")==string.Empty && PlayerPrefs.GetInt("butocliqued")==0){
 				idusuari = UnityEngine.Random.Range(100000,999999).ToString();
 				clauusuari = UnityEngine.Random.Range(10000,99999).ToString();
 				print(idusuari);
-				RformNick  = (string) idusuari;
-				RformPassword = (string) clauusuari;
+				RformNick  = idusuari;
+				RformPassword = clauusuari;
 				registre = true;
 				StartCoroutine(Action("Register"));
 			}
@@ -205,7 +205,7 @@ public class LoginManager : MonoBehaviour {
 			textetext.SetActive(true);
 			tempURL = URL + "?User="+WWW.EscapeURL(formNick)+"&Pass="+WWW.EscapeURL(formPassword)+"&Act="+ Act;
 		}
-		else if (!(registreurl is bool && (bool)registreurl)){
+		else if (!registreurl){
 			tempURL = URL + "?User="+WWW.EscapeURL(RformNick)+"&Pass="+WWW.EscapeURL(RformPassword)+"&Act="+ Act;
 			registreurl = true;
 		}
