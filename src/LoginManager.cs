@@ -304,7 +304,7 @@ public class LoginManager : MonoBehaviour {
 			print(wlogos.error);
 		}
 		else {
-			Logostext = wlogos.text.ToString();
+			Logostext = wlogos.text;
 			print("Logostext: "+ Logostext);
 			if(Logostext != string.Empty){
 				Logosint = int.Parse(Logostext);
@@ -337,8 +337,8 @@ public class LoginManager : MonoBehaviour {
 		for(int i = 0; i<arraylenght;i++){
 			string punts = string.Empty;
 			int puntsnum = 0;
-			if(szSplited[i].ToString()!= null){
-				punts = szSplited[i].ToString();
+			if(szSplited[i]!= null){
+				punts = szSplited[i];
 				Debug.Log("var punts"+punts);
 				if(punts != string.Empty){
 					puntsnum = int.Parse(punts);
@@ -367,8 +367,8 @@ public class LoginManager : MonoBehaviour {
 		int arraylenght2 = szSplited3.Length;
 		
 		for(int i = 0; i<arraylenght2;i++){
-			if(szSplited3[i].ToString()!= string.Empty){
-				string estrella = szSplited3[i].ToString();
+			if(szSplited3[i]!= string.Empty){
+				string estrella = szSplited3[i];
 				if(estrella != string.Empty){
 					int estrellanum = int.Parse(estrella);
 					PlayerPrefs.SetInt("Level."+string.Format("{0:000}",(1+i))+".StarsCount",estrellanum);
@@ -383,11 +383,9 @@ public class LoginManager : MonoBehaviour {
 	
 	IEnumerator enviapuntuacions()
 	{
-		List<int> puntuacions = null;
-		puntuacions = new List<int>();
+		List<int> puntuacions = new List<int>();
 		
-		List<int> estrelles = null;
-		estrelles = new List<int>();
+		List<int> estrelles = new List<int>();
 		
 		for(int i = 0; i<=100; i++){
 			puntuacions.Add(PlayerPrefs.GetInt("Score"+i));
