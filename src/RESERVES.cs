@@ -3,9 +3,6 @@ using System;
 [System.Serializable]
 public class RESERVES : UnityEngine.MonoBehaviour
 {
-    public RESERVES()
-    {
-    }
     public virtual void Start()
     {
     }

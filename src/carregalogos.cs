@@ -3,13 +3,6 @@ using System;
 [System.Serializable]
 public class carregalogos : UnityEngine.MonoBehaviour
 {
-    public carregalogos()
-    {
-        URLgetlogos = "http://logos.example/getlogos.php";
-        formNick = System.String.Empty;
-        formPassword = System.String.Empty;
-        formText = System.String.Empty;
-    }
     public virtual void Start()
     {
     }
@@ -17,8 +10,8 @@ public class carregalogos : UnityEngine.MonoBehaviour
     {
     }
     public string Logostext;
-    public int Logosint = new int();
-    public string URLgetlogos = new string(new char[]{});
+    public int Logosint;
+    public string URLgetlogos = "http://logos.example/getlogos.php";
     private System.String formNick = System.String.Empty;
     private System.String formPassword = System.String.Empty;
     private System.String formText = System.String.Empty;

@@ -3,12 +3,6 @@ using System;
 [System.Serializable]
 public class sumalogos : UnityEngine.MonoBehaviour
 {
-    public sumalogos()
-    {
-        URL = "http://logos.example/logos.php";
-        LoadOutText = System.String.Empty;
-        formText = System.String.Empty;
-    }
     public virtual System.Collections.IEnumerator Start()
     {
         this.Logos = UnityEngine.PlayerPrefs.GetInt("Gems");
@@ -58,9 +52,9 @@ public class sumalogos : UnityEngine.MonoBehaviour
             w.Dispose();
         }
     }
-    public System.Object Logos = null;
-    public string URL = new string(new char[]{});
-    private string tempURL = new string(new char[]{});
+    public int Logos;
+    public string URL = "http://logos.example/logos.php";
+    private string tempURL = string.Empty;
     private System.String LoadOutText = System.String.Empty;
     private System.String formText = System.String.Empty;
     

@@ -9,10 +9,6 @@ public class textiduser : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
     }
-    public textiduser()
-    {
-        this.getlogosstring = System.String.Empty;
-    }
     public virtual void OnGUI()
     {
         this.getlogosstring = UnityEngine.PlayerPrefs.GetInt("Gems").ToString();
